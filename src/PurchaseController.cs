@@ -10,6 +10,13 @@ public class PurchaseController : MonoBehaviour {
     // Singleton instance
     private static PurchaseController _instance;
     public string[] PurchaseId;
+
+    // Indexes into NPSettings.Billing.Products, as BuyProduct takes them.
+    public static class ProductId
+    {
+        public const int RemoveAdsServer = 0;
+    }
+
     PurchaseController()
     {
 
