@@ -37,9 +37,10 @@ namespace UnityEngine
             }
         }
 
-        internal static void Clear()
+        // The next use reads the file again.
+        internal static void Reload()
         {
-            prefs = new Dictionary<string, int>();
+            prefs = null;
         }
 
         public static int GetInt(string key)
