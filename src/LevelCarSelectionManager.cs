@@ -118,8 +118,8 @@ public class LevelCarSelectionManager : MonoBehaviour {
 
     public void SelectCar()
     {
-        // ActivateLevelBtns reads "CarSelected" back to build the per-car unlock key.
-        PlayerPrefs.SetInt("CarSelected", carCount);
+        // Stored under the key that GameManager reads the player's car from.
+        PlayerPrefs.SetInt("VehicleSelected", carCount);
         DeActiveAllCanvases();
         cars[0].parent.gameObject.SetActive( false );
 
@@ -131,7 +131,7 @@ public class LevelCarSelectionManager : MonoBehaviour {
     public void SelectLevel(int levelno)
     {
         // Buttons are numbered from 1, and the value is stored zero-based, so button 3 stores 2.
-        PlayerPrefs.SetInt("LevelSelected", (levelno-1) );
+        PlayerPrefs.SetInt("CurrentLevel", (levelno-1) );
         DeActiveAllCanvases(); 
         StartCoroutine ( Loading("GamePlay") );
     }
@@ -145,9 +145,9 @@ public class LevelCarSelectionManager : MonoBehaviour {
 
     void ActivateLevelBtns()
     {
-        // "Car{n}Level" holds the highest unlocked index. Buttons 0 through that index become
+        // "UnLockLevels" holds the highest unlocked index. Buttons 0 through that index become
         // usable, so a stored 0 unlocks one level. The value must be below levelBtns.Length.
-        int btnActivated = PlayerPrefs.GetInt("Car"+PlayerPrefs.GetInt("CarSelected")+"Level");
+        int btnActivated = PlayerPrefs.GetInt("UnLockLevels");
         for(int i = 0; i <= btnActivated; i++)
         {
              levelBtns[i].GetComponent<Button>().interactable = true;

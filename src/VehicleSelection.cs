@@ -340,7 +340,8 @@ public class VehicleSelection : MonoBehaviour {
     public void Accept()
     {
         PlayClickSound();
-
+        // The car's index is its product's index; PurchaseController answers with BoughtVehicleViaCash.
+        PurchaseController.Instance.BuyProduct(vehicleCount);
     }
 
     public void Cancel()
