@@ -47,6 +47,7 @@ namespace VoxelBusters.NativePlugins
 
         public void RequestForBillingProducts(BillingProduct[] products)
         {
+            Console.WriteLine("Store: " + products.Length + " products requested");
             DidFinishRequestForBillingProductsEvent?.Invoke(products, null);
         }
 
