@@ -17,9 +17,9 @@ public class Destroy : MonoBehaviour {
         {
             // give 250 damage to the player
             GameManager.instance.activePlayer.GetComponent<PlayerScript>().ReducePlayerHealth(250);
-        } else
+        } else if (other.gameObject.GetComponent<EnemyDamage>())
         {
-            // give 110 damage to the enemy damage script
+            // give 110 damage to the enemy damage script; other objects take none
             other.gameObject.GetComponent<EnemyDamage>().ReduceEnemyHealth(110);
         }
         // instantiate a explosion effect

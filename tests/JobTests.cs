@@ -238,6 +238,10 @@ public class JobTests : GameTest
         Assert.Equal(-10f, Find("Enemy2").GetComponent<EnemyDamage>().health);
         Do("wait 2.1");
         Assert.False(Shown("Blast(Clone)"));
+
+        // Scenery, which has no EnemyDamage, still leaves the blast.
+        Play("GamePlay", "tap StoryOk", "touch Radar StartPoint");
+        Assert.True(Shown("Blast(Clone)"));
     }
 
     [Fact]
