@@ -220,8 +220,10 @@ public class LevelCarSelectionManager : MonoBehaviour {
 
     void DeActiveAllCanvases()
     {
-        cars[0].gameObject.SetActive( false );
-        cars[1].gameObject.SetActive( false );
+        for(int i = 0; i < cars.Length; i++)
+        {
+             cars[i].gameObject.SetActive( false );
+        }
         carsCanvas.gameObject.SetActive( false );
         levelsCanvas.gameObject.SetActive( false );  
     }
