@@ -255,8 +255,9 @@ public class GameManager : MonoBehaviour {
 
     public void UpdateSubObjective()
     {
-        // The current objective counts as done once it has no child objects left.
-        if (objectives[ObjCount].transform.childCount <= 0)
+        // The current objective counts as done once it has no child objects left. After the last
+        // one is won there is none to check.
+        if (ObjCount < objectives.Length && objectives[ObjCount].transform.childCount <= 0)
         {
             updateOnce = true;
             UpdateObjective();
