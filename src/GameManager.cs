@@ -121,7 +121,7 @@ public class GameManager : MonoBehaviour {
         activeLevel = levels.GetChild(levelNum).gameObject;
         levelStats = activeLevel.GetComponent<LevelStats>();
 
-        activeLevel.gameObject.SetActive( true );
+        activeLevel.SetActive( true );
 
         //  Get Objectives of each Levels.
         objectives = activeLevel.GetComponent<LevelStats>().levelObjectives;
@@ -152,7 +152,7 @@ public class GameManager : MonoBehaviour {
         activePlayer.transform.rotation = playerPos.rotation;
 
         // Tell the camera to man the new camera.
-        rcc_Cam.GetComponent<RCC_Camera>().SetPlayerCar(activePlayer);
+        rcc_Cam.SetPlayerCar(activePlayer);
         activePlayer.GetComponent<RCC_CarControllerV3>().canControl = true;
 
         Set_Armor_NOS_Audios();

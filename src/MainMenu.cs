@@ -58,7 +58,7 @@ public class MainMenu : MonoBehaviour {
                  if(callonce)
                  {
                      callonce = false;
-                     CallHideNativeAds();
+                     ActivateLoadedScene();
                  }
             }
         }
@@ -69,7 +69,7 @@ public class MainMenu : MonoBehaviour {
         }
     }
 
-    void CallHideNativeAds()
+    void ActivateLoadedScene()
     {
         asyncScene.allowSceneActivation = true;
 

@@ -177,7 +177,7 @@ public class UIManager : MonoBehaviour {
     public void ShowMissionDialog()
     {
         missionDialog.gameObject.SetActive( true );
-        missionInstructionTxt.text = GameManager.instance.levelStats.levelInstructions.ToString();
+        missionInstructionTxt.text = GameManager.instance.levelStats.levelInstructions;
     }
 
     public void MissionOk()

@@ -184,7 +184,7 @@ public class VehicleSelection : MonoBehaviour {
         {
             BuyBtn.SetActive (true);
             SelectBtn.SetActive (false);
-            lockedTxt.gameObject.SetActive (true);
+            lockedTxt.SetActive (true);
 
             for (int i = 0; i < upgradeBtns.Length; i++)
             {
@@ -196,7 +196,7 @@ public class VehicleSelection : MonoBehaviour {
         {
             BuyBtn.SetActive (false);
             SelectBtn.SetActive (true);
-            lockedTxt.gameObject.SetActive (false);
+            lockedTxt.SetActive (false);
 
             for (int i = 0; i < upgradeBtns.Length; i++)
             {
@@ -353,11 +353,11 @@ public class VehicleSelection : MonoBehaviour {
     }
      
     /// <summary>
-    /// The unlock uses vehcileNum, but the refresh that follows reflects the car at vehicleCount.
+    /// The unlock uses vehicleNum, but the refresh that follows reflects the car at vehicleCount.
     /// </summary>
-    public void BoughtVehicleViaCash(int vehcileNum)
+    public void BoughtVehicleViaCash(int vehicleNum)
     {
-        PlayerPrefs.SetInt("Car" + vehcileNum + "Unlocked", 1);
+        PlayerPrefs.SetInt("Car" + vehicleNum + "Unlocked", 1);
         PlayerPrefs.Save();
         isLocked();
         UpdateVehicleData_Arrow();
